@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class levelboss : MonoBehaviour {
+
+	public GameObject lv;
+
+	void Start () {
+		string ranname = lv.name.Replace(")", string.Empty);
+		// Drops the first six characters and any ")" from the referenced object's name and shows
+		// the rest as the level label.
+		ranname = ranname.Substring (6);
+
+
+        GetComponent<Text>().text = ranname;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
