@@ -13,10 +13,9 @@ public class coins_numb : MonoBehaviour {
 		if (gameObject.name == "coins") {
 			GetComponent<TextMeshProUGUI>().text = convertnumber (game_controller.current.coins.ToString ());
 		}
-		// The label reformats its own text each tick, so any dots already in it also count toward
-		// the length.
+		// The label reformats its own text each tick, so the dots already in it are dropped first.
 		if (gameObject.name == "bank") {
-			GetComponent<TextMeshProUGUI>().text = convertnumber (GetComponent<TextMeshProUGUI>().text);
+			GetComponent<TextMeshProUGUI>().text = convertnumber (GetComponent<TextMeshProUGUI>().text.Replace (".", ""));
 		}
 	}
 

@@ -368,6 +368,7 @@ public class game_controller : MonoBehaviour {
 		loadchar (char_id);//load charactor
 		PlayerPrefs.SetInt ("char",char_id);
 		num_active_skin = PlayerPrefs.GetInt ("char_skin_" + char_id);//load char_skin how can active 
+		Skin = Resources.LoadAll<Sprite>("skin_"+char_id);
 		resetChar ();
 	}
 

@@ -1,0 +1,6 @@
+public enum GameState {
+	Start,
+	Playing,
+	Win,
+	Lose
+}
