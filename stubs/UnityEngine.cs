@@ -60,7 +60,6 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject;
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 		internal Component Copy () { return (Component)MemberwiseClone (); }
 	}
