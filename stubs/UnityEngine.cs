@@ -262,7 +262,6 @@ namespace UnityEngine {
 		}
 
 		internal static void Kill (Object o) {
-			if (o is Component c) { c.destroyed = true; c.gameObject.components.Remove (c); return; }
 			GameObject go = (GameObject)o;
 			foreach (Transform child in go.transform) Kill (child.gameObject);
 			go.transform.SetParent (null);
