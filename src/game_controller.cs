@@ -284,7 +284,7 @@ public class game_controller : MonoBehaviour {
 
 	public void loadnextboss(){
 		//load boss tiep theo
-		StartCoroutine (delaynextboss());
+		StartCoroutine ("delaynextboss");
 	}
 		
 	/// <summary>
@@ -382,11 +382,11 @@ public class game_controller : MonoBehaviour {
 			Character.transform.GetChild(3).GetChild (i).gameObject.SetActive(false);
 		} //end for i
 		Character.transform.localPosition = new Vector2(-400,0);
-		// At level 69 the map is not rebuilt, so arr_enemy keeps its earlier contents.
+		// Level 69 also switches on the full map; the boss map is rebuilt at every level.
 		if (current_level == 69) {
 			fullactive = true;
-		} else
-			setEnemyMap (enemy_map , current_level- 1 );
+		}
+		setEnemyMap (enemy_map , current_level- 1 );
 
 	}
 
@@ -480,6 +480,8 @@ public class game_controller : MonoBehaviour {
 
 	public void Stop(){
 		CancelInvoke ();
+		StopCoroutine ("delaynextboss");
+		StopCoroutine ("createItem");
 		old_level = current_level-1;
 
 		for (int i = 0; i < pool_items.transform.childCount; i++) {
@@ -492,7 +494,9 @@ public class game_controller : MonoBehaviour {
 		BG_menu.SetActive (true);
 		Character.transform.GetChild (1).gameObject.SetActive (false);
 		Character.transform.GetComponent<PlayerController> ().stopPlayer ();
-		poolEnemy.transform.GetChild (0).GetComponent<EnemyController> ().stopBoss ();
+		if (poolEnemy.transform.childCount != 0) {
+			poolEnemy.transform.GetChild (0).GetComponent<EnemyController> ().stopBoss ();
+		}
 	}
 
 	/// <summary>
@@ -617,7 +621,7 @@ public class game_controller : MonoBehaviour {
 	}
 
 	void createdubleItem(){
-		StartCoroutine(createItem());
+		StartCoroutine("createItem");
 
 	}
 

@@ -86,6 +86,11 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void StartCoroutine (IEnumerator routine) { Engine.Resume (new Engine.Routine { owner = this, it = routine }); }
+		public void StartCoroutine (string method) {
+			IEnumerator it = (IEnumerator)GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, null);
+			Engine.Resume (new Engine.Routine { owner = this, it = it, method = method });
+		}
+		public void StopCoroutine (string method) { Engine.routines.RemoveAll (r => r.owner == this && r.method == method); }
 		public void StopAllCoroutines () { Engine.routines.RemoveAll (r => r.owner == this); }
 		public void Invoke (string method, float time) { InvokeRepeating (method, time, 0); }
 		public void InvokeRepeating (string method, float time, float rate) {

@@ -129,6 +129,13 @@ public class JobTests {
 		Assert.Equal ("boss4(Clone)", gc.poolEnemy.transform.GetChild (1).gameObject.name);
 		gc.loadnextboss ();
 		Assert.Equal (GameState.Win, gc.GameStatus);
+
+		// Level 69 right after a won fight, with every slot empty, still gets its boss.
+		gc.current_level = 69;
+		gc.PlayGame ();
+		Assert.Equal (GameState.Playing, gc.GameStatus);
+		Run (2);
+		Assert.Equal ("boss20(Clone)", gc.poolEnemy.transform.GetChild (gc.poolEnemy.transform.childCount - 1).gameObject.name);
 	}
 
 	[Fact]
@@ -222,6 +229,23 @@ public class JobTests {
 		Run (0.02f);
 		Assert.Equal (0, gc.pool_items.transform.childCount);
 		Run (40);
+		Assert.Equal (0, gc.pool_items.transform.childCount);
+	}
+
+	[Fact]
+	public void J10_quitting_before_the_boss_or_the_second_item_stops_them () {
+		gc.PlayGame ();
+		Run (1);
+		gc.Stop ();
+		Assert.Equal (GameState.Start, gc.GameStatus);
+		Assert.DoesNotContain ("Exception", output.ToString ());
+		Run (3);
+		Assert.Equal (0, gc.poolEnemy.transform.childCount);
+
+		gc.PlayGame ();
+		Run (15.5f);
+		gc.Stop ();
+		Run (1);
 		Assert.Equal (0, gc.pool_items.transform.childCount);
 	}
 
