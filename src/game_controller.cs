@@ -320,7 +320,7 @@ public class game_controller : MonoBehaviour {
 
 
 
-			GameObject boss = Instantiate (Enemy_prefabs[arr_enemy[id_boss]]) as GameObject;//in ra boss
+			GameObject boss = Instantiate (Enemy_prefabs[arr_enemy[id_boss]]);//in ra boss
 			boss.transform.SetParent (poolEnemy.transform);
 			boss.transform.localScale = new Vector2 (1f, 1f);//set kich thuoc boss
 			// The boss starts 1000 units to the right at a random height between -200 and 200.
@@ -614,7 +614,7 @@ public class game_controller : MonoBehaviour {
 
 
 	void create_coinItem(){
-		GameObject item = Instantiate (item_prefabs[4]) as GameObject;
+		GameObject item = Instantiate (item_prefabs[4]);
 		item.transform.SetParent (pool_items.transform);
 		item.transform.localScale = new Vector2 (1f, 1f);
 		item.transform.localPosition = new Vector2(700,Random.Range (-300,300));
@@ -626,13 +626,13 @@ public class game_controller : MonoBehaviour {
 	}
 
 	IEnumerator createItem(){
-		GameObject item = Instantiate (item_prefabs[Random.Range(0,4)]) as GameObject;
+		GameObject item = Instantiate (item_prefabs[Random.Range(0,4)]);
 		item.transform.SetParent (pool_items.transform);
 		item.transform.localScale = new Vector2 (1f, 1f);
 		item.transform.localPosition = new Vector2(700,Random.Range (-300,300));
 
 		yield return new WaitForSeconds (1.2f);
-		GameObject item2 = Instantiate (item_prefabs[Random.Range(0,4)]) as GameObject;
+		GameObject item2 = Instantiate (item_prefabs[Random.Range(0,4)]);
 		item2.transform.SetParent (pool_items.transform);
 		item2.transform.localScale = new Vector2 (1f, 1f);
 		item2.transform.localPosition = new Vector2(700,Random.Range (-300,300));
