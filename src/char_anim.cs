@@ -32,7 +32,7 @@ public class char_anim : MonoBehaviour {
 		state = anim.state;
 		// Spine events decide when an attack animation hands back to idle, so this subscription
 		// must happen before any skill call.
-		state.Event += evenSkeleton;
+		state.Event += eventSkeleton;
 	}
 
 	void startKi(){
@@ -83,7 +83,7 @@ public class char_anim : MonoBehaviour {
 	/// "to_idle_p" marks the end of the power-up animation: it applies the skin chosen in cur_skin
 	/// and returns the game to Playing.
 	/// </summary>
-	void evenSkeleton(TrackEntry entry, Event e){
+	void eventSkeleton(TrackEntry entry, Event e){
 		if (e.Data.Name == "to_idle") {
 			state.SetAnimation(0,Idle, true);
 			endKi ();
