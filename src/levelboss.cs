@@ -6,13 +6,13 @@ public class levelboss : MonoBehaviour {
 	public GameObject lv;
 
 	void Start () {
-		string ranname = lv.name.Replace(")", string.Empty);
+		string levelname = lv.name.Replace(")", string.Empty);
 		// Drops the first six characters and any ")" from the referenced object's name and shows
 		// the rest as the level label.
-		ranname = ranname.Substring (6);
+		levelname = levelname.Substring (6);
 
 
-        GetComponent<Text>().text = ranname;
+        GetComponent<Text>().text = levelname;
 	}
 	
 	// Update is called once per frame
